@@ -44,6 +44,7 @@ namespace LSPLayerUpdater
 
         public void downloadUpdate()
         {
+            Directory.CreateDirectory("./update");
             WebClient webClient = new WebClient();
             webClient.DownloadFile(url_update, "./update/update.zip");
 
